@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class AdManager : MonoBehaviour
+{
+    private string bannerID, inertialID;
+
+    public static AdManager Instance { set; get; }
+
+    void Start()
+    {
+        // Instance is assigned in Start, so it is unset before this runs. DontDestroyOnLoad keeps
+        // this object across scene loads.
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+
+        bannerID = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
+        inertialID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
+
+        admob.Admob.Instance().initAdmob(bannerID, inertialID);
+        // The interstitial is loaded only here. ShowInertialAd shows it only if it is ready.
+        admob.Admob.Instance().loadInterstitial();
+    }
+
+    //Show a banner ad at the top of the screen
+    public void ShowBannerAdTop()
+    {
+        admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0, "defaultBanner");
+    }
+
+    //Show a banner ad at the bottom of the screen
+    public void ShowBannerAdBottom()
+    {
+        admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.BOTTOM_CENTER, 0, "defaultBanner");
+    }
+
+    //Load a fullscreen ad upon reaching certain checkpoints in the game
+    public void ShowInertialAd()
+    {
+        if(admob.Admob.Instance().isInterstitialReady())
+            admob.Admob.Instance().showInterstitial();
+    }
+
+    //Clear all the banner ads from the screen is play is starting or the game is restarted
+    public void ClearBannerAds()
+    {
+        admob.Admob.Instance().removeAllBanner();
+    }
+}
