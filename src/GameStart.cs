@@ -157,6 +157,7 @@ public class GameStart : MonoBehaviour {
 
 		cameraMovementScript.SetGameState (true);
 		showOnStart.SetActive (true);
+		AdManager.Instance.ClearBannerAds ();
 	}
 
 	public void GotoGemsShop() {
