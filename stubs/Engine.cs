@@ -91,8 +91,8 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Length; i++) {
 				for (int j = i + 1; j < colliders.Length; j++) {
 					Vector3 d = centres[i] - centres[j], s = sizes[i] + sizes[j];
-					if (colliders[i].gameObject == colliders[j].gameObject || Math.Abs (d.x) * 2f >= Math.Abs (s.x)
-						|| Math.Abs (d.y) * 2f >= Math.Abs (s.y) || Math.Abs (d.z) * 2f >= Math.Abs (s.z))
+					if (colliders[i].gameObject == colliders[j].gameObject || Math.Abs (d.x) * 2f >= s.x
+						|| Math.Abs (d.y) * 2f >= s.y || Math.Abs (d.z) * 2f >= s.z)
 						continue;
 					now.Add ((colliders[i], colliders[j]));
 					if (!touching.Contains ((colliders[i], colliders[j])))
