@@ -47,8 +47,7 @@ public static class Player {
 			for (int i = 0; i < Math.Round (seconds * 60f); i++)
 				Engine.Frame ();
 			return;
-		case "tap" when words.Length == 2 && GameObject.Find (words[1]) != null:
-			GameObject target = GameObject.Find (words[1]);
+		case "tap" when words.Length == 2 && GameObject.Find (words[1]) is GameObject target:
 			foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler> ())
 				handler.OnPointerDown (new PointerEventData ());
 			target.GetComponent<Button> ()?.onClick.Invoke ();
