@@ -17,7 +17,7 @@ public class AdManager : MonoBehaviour
         inertialID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
 
         admob.Admob.Instance().initAdmob(bannerID, inertialID);
-        // The interstitial is loaded only here. ShowInertialAd shows it only if it is ready.
+        // The first interstitial is loaded here, and the next one each time one is shown.
         admob.Admob.Instance().loadInterstitial();
     }
 
@@ -37,7 +37,10 @@ public class AdManager : MonoBehaviour
     public void ShowInertialAd()
     {
         if(admob.Admob.Instance().isInterstitialReady())
+        {
             admob.Admob.Instance().showInterstitial();
+            admob.Admob.Instance().loadInterstitial();
+        }
     }
 
     //Clear all the banner ads from the screen is play is starting or the game is restarted

@@ -22,6 +22,7 @@ public class GemScript : MonoBehaviour {
 		leftRange = -8f;
 		rightRange = 8f;
 		offsetZ = 70f;
+		movementSpeed = 25f;
 	}
 
 	void RandomizePosition() {
@@ -63,16 +64,12 @@ public class GemScript : MonoBehaviour {
 			position.z = position.z + offsetZ;
 			transform.position = position;
 
-			// The increase is overwritten, because GemMovement sets movementSpeed to 25 every
-			// time.
 			UpdateSpeed ();
 		}
 	}
 
 	IEnumerator GemMovement() {
 	
-		movementSpeed = 25f;
-
 		while (Vector3.Distance(transform.position, destinationPosition) >= 0.05f) {
 			transform.position = Vector3.MoveTowards (transform.position, destinationPosition, movementSpeed * Time.deltaTime);
 			yield return null;

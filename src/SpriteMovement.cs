@@ -131,10 +131,11 @@ public class SpriteMovement : MonoBehaviour
                 }
                 else if (secondTouch.phase == TouchPhase.Ended)
                 {
-                    // When the second touch lifts, the mapping falls back to a single-touch value.
+                    // When the second touch lifts, a crossed mapping falls back to the first touch's
+                    // own side; any other mapping stays.
                     if (touchMapping == 2)
                         touchMapping = 0;
-                    else
+                    else if (touchMapping == 3)
                         touchMapping = 1;
                 }
             }

@@ -34,6 +34,7 @@ public class WallHurdleScript : MonoBehaviour
 
         movementSpeedLowerRange = 5.0f;
         movementSpeedUpperRange = 10.0f;
+        movementSpeed = 8.0f;
     }
 
     void ScaleWalls()
@@ -90,8 +91,6 @@ public class WallHurdleScript : MonoBehaviour
 
     IEnumerator HurdleMovement()
     {
-        movementSpeed = 8.0f;
-
         // The loop stops within 0.05 of the target, and the walls are then snapped exactly onto
         // it.
         while (Vector3.Distance(transform.position, destinationPosition) >= 0.05f)

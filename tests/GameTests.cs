@@ -189,6 +189,18 @@ public class GameTests {
 		Assert.Contains (All<WallHurdleScript> (), w => w.transform.position.y == 2f);
 		Assert.Contains (All<GemScript> (), g => g.transform.position.z == 106f);
 		Assert.All (All<HurdleScript> (), h => Assert.Equal (95f, h.transform.position.z));
+
+		// That gem jumped ahead once, so it rises at 27 a second, not 25, when it rises.
+		GemScript gem = All<GemScript> ().First (g => g.transform.position.z == 106f);
+		float y;
+		do {
+			gem.transform.position = new Vector3 (0f, 50f, 0f);
+			Run ("wait 0.02");
+			gem.transform.position = At ("GemMoveUp").position;
+			y = gem.transform.position.y;
+			Run ("wait 0.02");
+		} while (gem.transform.position.y == y);
+		Assert.Equal (27f / 60f, gem.transform.position.y - y, 4);
 	}
 
 	[Fact]
@@ -291,9 +303,12 @@ public class GameTests {
 		AdManager.Instance.ShowBannerAdBottom ();
 		AdManager.Instance.ShowInertialAd ();
 		AdManager.Instance.ShowInertialAd ();
+		admob.Admob.Instance ().showInterstitial ();
+		AdManager.Instance.ShowInertialAd ();
 		AdManager.Instance.ClearBannerAds ();
-		Assert.Equal (new[] { "ad: banner Banner BOTTOM_CENTER", "ad: interstitial ready True", "ad: interstitial shown",
-			"ad: interstitial ready False", "ad: banners removed" }, Lines (output.ToString ()));
+		Assert.Equal (new[] { "ad: banner Banner BOTTOM_CENTER", "ad: interstitial ready True", "ad: interstitial shown", "ad: interstitial loaded",
+			"ad: interstitial ready True", "ad: interstitial shown", "ad: interstitial loaded",
+			"ad: interstitial shown", "ad: interstitial ready False", "ad: banners removed" }, Lines (output.ToString ()));
 	}
 
 	// The rules that the jobs rest on.
@@ -379,6 +394,8 @@ public class GameTests {
 		Steer (6f, -6f, "touch began 800 900", "touch moved 800 900 began 200 900", "touch moved 750 900 ended 200 900", "touch moved 700 900", "touch ended 700 900");
 		// 3, the second finger lifted: 1.
 		Steer (6f, -4f, "touch began 200 900", "touch moved 200 900 began 800 900", "touch moved 250 900 ended 800 900", "touch moved 300 900");
+		// 0, a second finger on the right lifted: 0.
+		Steer (8f, -4f, "touch ended 300 900", "touch began 800 900", "touch moved 800 900 began 900 900", "touch moved 850 900 ended 900 900", "touch moved 900 900");
 	}
 
 	[Fact]
@@ -407,6 +424,10 @@ public class GameTests {
 
 		walls.transform.position = At ("HurdleMoveUp").position;
 		Run ("wait 0.05");
+		// One round on, the walls rise at 9 a second, not 8.
+		float y = walls.transform.position.y;
+		Run ("wait 0.02");
+		Assert.Equal (9f / 60f, walls.transform.position.y - y, 4);
 		forward = walls.transform.position = At ("HurdleMoveForward").position;
 		Run ("wait 0.05");
 		Assert.True (walls.transform.position.z > forward.z + 60f);
