@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class HurdleScript : MonoBehaviour {
 
-	float leftRage, rightRange;
+	float leftRange, rightRange;
 	float movementSpeed, offsetZ, movementSpeedLowerRange, movementSpeedUpperRange;
 	Vector3 destinationPosition;
 
@@ -21,17 +21,17 @@ public class HurdleScript : MonoBehaviour {
 		// Initialize Randomizer range
 		if (gameObject.tag.Equals ("RightHurdle")) {
 			// Ranges leave a gap of 1.75 from the centre line so a hurdle stays in its own lane.
-			leftRage = 1.75f;
+			leftRange = 1.75f;
 			rightRange = 8.2f;
 		} else {
-			leftRage = -8.2f;
+			leftRange = -8.2f;
 			rightRange = -1.75f;
 		}
 
 		offsetZ = 50f;
 
 		Vector3 position = transform.position;
-		position.x = UnityEngine.Random.Range (leftRage, rightRange);
+		position.x = UnityEngine.Random.Range (leftRange, rightRange);
 		transform.position = position;
 
 		movementSpeedLowerRange = 20f;
@@ -75,7 +75,7 @@ public class HurdleScript : MonoBehaviour {
 
 			// Stops an unfinished rise so the hurdle is not pulled back up at its old z.
 			StopAllCoroutines ();
-			Vector3 position = new Vector3(UnityEngine.Random.Range(leftRage, rightRange), -10f, transform.position.z);
+			Vector3 position = new Vector3(UnityEngine.Random.Range(leftRange, rightRange), -10f, transform.position.z);
 			position.z = position.z + offsetZ;
 			transform.position = position;
 		}
