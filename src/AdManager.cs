@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AdManager : MonoBehaviour
 {
-    private string bannerID, inertialID;
+    private string bannerID, interstitialID;
 
     public static AdManager Instance { set; get; }
 
@@ -14,9 +14,9 @@ public class AdManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         bannerID = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
-        inertialID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
+        interstitialID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
 
-        admob.Admob.Instance().initAdmob(bannerID, inertialID);
+        admob.Admob.Instance().initAdmob(bannerID, interstitialID);
         // The first interstitial is loaded here, and the next one each time one is shown.
         admob.Admob.Instance().loadInterstitial();
     }
@@ -34,7 +34,7 @@ public class AdManager : MonoBehaviour
     }
 
     //Load a fullscreen ad upon reaching certain checkpoints in the game
-    public void ShowInertialAd()
+    public void ShowInterstitialAd()
     {
         if(admob.Admob.Instance().isInterstitialReady())
         {

@@ -65,7 +65,7 @@ public class GameStart : MonoBehaviour {
 					PlayerPrefs.SetInt ("RateOrAd", 0);
 				}
 
-				AdManager.Instance.ShowInertialAd();
+				AdManager.Instance.ShowInterstitialAd();
 			}
 		}
 		else {

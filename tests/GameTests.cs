@@ -301,10 +301,10 @@ public class GameTests {
 		Boot ("wait 0.1");
 		Run ();
 		AdManager.Instance.ShowBannerAdBottom ();
-		AdManager.Instance.ShowInertialAd ();
-		AdManager.Instance.ShowInertialAd ();
+		AdManager.Instance.ShowInterstitialAd ();
+		AdManager.Instance.ShowInterstitialAd ();
 		admob.Admob.Instance ().showInterstitial ();
-		AdManager.Instance.ShowInertialAd ();
+		AdManager.Instance.ShowInterstitialAd ();
 		AdManager.Instance.ClearBannerAds ();
 		Assert.Equal (new[] { "ad: banner Banner BOTTOM_CENTER", "ad: interstitial ready True", "ad: interstitial shown", "ad: interstitial loaded",
 			"ad: interstitial ready True", "ad: interstitial shown", "ad: interstitial loaded",
