@@ -82,13 +82,11 @@ public class GameInitialization : MonoBehaviour {
 
 	public void InitializeScene() {
 
-		GameObject rightObject, leftObject;
-
 		// Nine tiles per lane, 5 apart, starting at z = 5, cover z = 5..45.
 		for (int i = 0; i < 9; i++) {	// Common
 
-			rightObject = Instantiate(rightFloorObject, new Vector3(rightXCoordinate, 0f, currentOffsetZ), Quaternion.identity);
-			leftObject = Instantiate(leftFloorObject, new Vector3(leftXCoordinate, 0f, currentOffsetZ), Quaternion.identity);
+			Instantiate(rightFloorObject, new Vector3(rightXCoordinate, 0f, currentOffsetZ), Quaternion.identity);
+			Instantiate(leftFloorObject, new Vector3(leftXCoordinate, 0f, currentOffsetZ), Quaternion.identity);
 
 			currentOffsetZ = currentOffsetZ + offsetZ;
 		}
@@ -100,8 +98,8 @@ public class GameInitialization : MonoBehaviour {
 
 		for (int i = 0; i < 6; i++) {		// Common
 
-			rightObject = Instantiate (rightWallHurdleObject, new Vector3(rightXCoordinate, -10f, currentOffsetZ), Quaternion.identity);
-			leftObject = Instantiate (leftWallHurdleObject, new Vector3(leftXCoordinate, -10f, currentOffsetZ), Quaternion.identity);
+			Instantiate (rightWallHurdleObject, new Vector3(rightXCoordinate, -10f, currentOffsetZ), Quaternion.identity);
+			Instantiate (leftWallHurdleObject, new Vector3(leftXCoordinate, -10f, currentOffsetZ), Quaternion.identity);
 
 			currentOffsetZ = currentOffsetZ + offsetZ;
 		}
@@ -111,8 +109,7 @@ public class GameInitialization : MonoBehaviour {
 
 		for (int i = 0; i < 6; i++) {
 
-			GameObject gemObjectLocal;
-			gemObjectLocal = Instantiate (gemObject, new Vector3(0f, -10f, currentOffsetZ), Quaternion.identity);
+			Instantiate (gemObject, new Vector3(0f, -10f, currentOffsetZ), Quaternion.identity);
 
 			currentOffsetZ = currentOffsetZ + offsetZ;
 		}

@@ -151,7 +151,6 @@ public class SpriteMovement : MonoBehaviour
         if (touch.position.x < Screen.width / 2)
             return;
 
-        Vector3 currentPosition = touch.position;
         currentRightPosition = touch.position;
 
         // Pixels are divided into world units. For example, a 100 px drag moves the ball 100 / 50
@@ -172,7 +171,6 @@ public class SpriteMovement : MonoBehaviour
         if (touch.position.x > Screen.width / 2)
             return;
 
-        Vector3 currentPosition = touch.position;
         currentLeftPosition = touch.position;
 
         float newBallPosition = leftBall.transform.position.x + ((currentLeftPosition.x - oldLeftPosition.x) / smoothingFactor);
