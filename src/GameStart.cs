@@ -173,7 +173,7 @@ public class GameStart : MonoBehaviour {
 
 		while (true) {
 
-			// Exact float test works because the hand is snapped onto the destination at line 620.
+			// Exact float test works because the hand is snapped onto the destination after each move.
 			if (rightDestination.x == rightRightRange) {
 				rightDestination.x = rightLeftRange;
 			}
